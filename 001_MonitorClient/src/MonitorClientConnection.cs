@@ -20,10 +20,10 @@ public class MonitorClientConnection : Monitor.Shared.Client.IClientConnection
     _watchReportApi = new WatchReports.ApiWatchReportClient (connection);
     ApplicationName = applicationName;
     SystemName = systemName;
-    // The defaults start empty rather than null, so a notification without a process or category
-    // sends an empty string unless an init sets null.
+    // The process name starts empty, so a notification without one sends an empty string. The
+    // category starts null, so the server's setup or "Default" category applies.
     this.DefaultProcessName = String.Empty;
-    this.DefaultCategory = String.Empty;
+    this.DefaultCategory = null;
     }
 
   public string ApplicationName { get; }

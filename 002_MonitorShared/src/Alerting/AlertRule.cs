@@ -17,7 +17,7 @@ namespace Monitor.Shared.Alerting
 
         /// <summary>
         /// Defaults to ServiceStopped with "{}", so a fresh rule reads back as a
-        /// ServiceStoppedCondition with an empty Pattern, which matches any stopped service.
+        /// ServiceStoppedCondition with no ServiceNames, which watches nothing until one is named.
         /// </summary>
         public AlertConditionType ConditionType { get; set; }
         public string ConditionJson { get; set; } = "{}";

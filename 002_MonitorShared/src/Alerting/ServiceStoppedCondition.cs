@@ -1,79 +1,69 @@
-using System;
-using System.Collections.Generic;
+namespace Monitor.Shared.Alerting;
 
-namespace Monitor.Shared.Alerting
+using Monitor.Shared.ServerInformation;
+
+/// <summary>
+/// Fires when one or more named services on the server are not running.
+/// </summary>
+public sealed class ServiceStoppedCondition : IAlertCondition
 {
     /// <summary>
-    /// Breaching while services matching <see cref="Pattern"/> are stopped.
+    /// Gets or sets the names of the services to watch.
     /// </summary>
-    public sealed class ServiceStoppedCondition : IAlertCondition
+    public List<string> ServiceNames { get; set; } = [];
+
+    /// <inheritdoc />
+    public AlertConditionType Type => AlertConditionType.ServiceStopped;
+
+    /// <inheritdoc />
+    public void Validate()
     {
-        public AlertConditionType Type
+        // A list holding only blank names is rejected like an empty one.
+        if (ServiceNames.Count == 0 || ServiceNames.TrueForAll(string.IsNullOrWhiteSpace))
         {
-            get
+            throw new ArgumentException("A service-stopped condition must name at least one service to watch", nameof(ServiceNames));
+        }
+    }
+
+    /// <inheritdoc />
+    public string Describe()
+    {
+        IEnumerable<string> watched = ServiceNames.Where(name => !string.IsNullOrWhiteSpace(name));
+        return "service(s) not running: " + string.Join(", ", watched);
+    }
+
+    /// <inheritdoc />
+    public IReadOnlyList<ConditionObservation> Evaluate(AlertEvaluationContext context)
+    {
+        ArgumentNullException.ThrowIfNull(context);
+
+        // No service-state telemetry means nothing can be judged, so no observations are produced
+        // rather than reporting every watched service as stopped.
+        List<ServiceState>? states = context.Telemetry.ServiceStates?.States;
+        if (states == null)
+        {
+            return Array.Empty<ConditionObservation>();
+        }
+
+        var observations = new List<ConditionObservation>();
+        // Blank names are skipped here as in Validate and Describe, so one observation is produced
+        // per non-blank watched name.
+        foreach (string name in ServiceNames.Where(candidate => !string.IsNullOrWhiteSpace(candidate)))
+        {
+            // Names match case-insensitively; if telemetry lists the same name twice, only the
+            // first entry counts.
+            ServiceState? state = states.FirstOrDefault(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
+            (bool triggered, string detail) = state switch
             {
-                return AlertConditionType.ServiceStopped;
-            }
+                null => (true, $"Service {name} is not installed on {context.Server.Name}"),
+                { IsRunning: false } => (true, $"Service {name} is not running on {context.Server.Name}"),
+                _ => (false, $"Service {name} is running on {context.Server.Name}"),
+            };
+
+            // The service name serves as both key and subject of the observation.
+            observations.Add(new ConditionObservation(name, triggered, name, detail));
         }
 
-        /// <summary>
-        /// Empty alerts on any stopped services.
-        /// Otherwise only services matching this pattern.
-        /// </summary>
-        /// <remarks>Matched against both the service name and its display name, so a pattern
-        /// written for either one works. Resolved when the condition is evaluated rather than
-        /// when it is created, so this condition is valid before a single server has reported.</remarks>
-        public string Pattern
-        {
-            get;
-            set;
-        } = string.Empty;
-
-        /// <summary>
-        /// Every pattern is accepted, since it is only resolved at evaluation.
-        /// </summary>
-        public void Validate()
-        {
-        }
-
-        public string Describe()
-        {
-            return string.IsNullOrWhiteSpace(Pattern) ? "any service stopped" : $"service '{Pattern}' stopped";
-        }
-
-        public IReadOnlyList<ConditionObservation> Evaluate(AlertEvaluationContext context)
-        {
-            ArgumentNullException.ThrowIfNull(context);
-
-            // With no service telemetry, nothing is observed.
-            var services = context.Telemetry.Resource?.Services;
-            if (services == null)
-            {
-                return Array.Empty<ConditionObservation>();
-            }
-
-            var observations = new List<ConditionObservation>();
-
-            foreach (var service in services)
-            {
-                // A blank Pattern includes every service.
-                if (!string.IsNullOrWhiteSpace(Pattern) && !service.IsMatchingPattern(Pattern))
-                {
-                    continue;
-                }
-
-                // Identified by the service's name rather than by the pattern that matched it,
-                // so that renaming the alert's pattern cannot orphan services already tracked.
-                observations.Add(new ConditionObservation(
-                    service.ServiceName,
-                    service.IsStopped,
-                    service.Name,
-                    service.IsStopped
-                        ? $"Service {service.Name} is stopped"
-                        : $"Service {service.Name} is running"));
-            }
-
-            return observations;
-        }
+        return observations;
     }
 }

@@ -1,0 +1,24 @@
+using Monitor.Shared.General;
+
+namespace Monitor.Shared.WatchReports;
+
+/// <summary>
+/// A watcher's report that it is still checking.
+/// </summary>
+public class WatchReportRequest : ChangeRequest
+{
+    /// <summary>
+    /// Gets or sets the identifier of the watch.
+    /// </summary>
+    public Guid WatchId { get; set; }
+
+    /// <summary>
+    /// Gets or sets the date and time the report was created.
+    /// </summary>
+    public DateTime ReportTime { get; set; }
+
+    /// <summary>
+    /// Gets or sets the result reported.
+    /// </summary>
+    public string Result { get; set; } = string.Empty;
+}
