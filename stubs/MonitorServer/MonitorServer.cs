@@ -1,3 +1,4 @@
+// Part of the in-memory stand-in for the monitoring server, not the server itself (see Program.cs).
 using Monitor.Shared.Notifications;
 using Monitor.Shared.SystemStatuses;
 using Monitor.Shared.WatchReports;
