@@ -58,6 +58,7 @@ public class NotificationRulesTests
         Assert.True(notification.ShowOnFilter("cat:OPS"));
         Assert.False(notification.ShowOnFilter("sys:Pay"));
         Assert.False(notification.ShowOnFilter("foo:Rows"));
+        Assert.True(new Notification { NotificationMessage = "[db]: timeout on C" }.ShowOnFilter("[db]: timeout"));
     }
 
     [Fact]

@@ -73,7 +73,7 @@ namespace Monitor.Shared.Notifications
             if (string.IsNullOrEmpty(filter)) return true;
 
             // Search is searched with search:term. If term is found with search: prefix "term" will be lifted out 
-            var theRegex = new Regex("^([a-zA-z]+):(.*)$");
+            var theRegex = new Regex("^([a-zA-Z]+):(.*)$");
             Match match = theRegex.Match(filter);
             string searchTerm = filter;
             string? searchScope = null;
