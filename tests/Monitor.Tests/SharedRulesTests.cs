@@ -78,6 +78,7 @@ public class SharedRulesTests
         Assert.False(MonitorRoleRules.IsAdministrator(user, admins));
         Assert.False(MonitorRoleRules.IsAdministrator(anonymous, admins));
         Assert.False(MonitorRoleRules.IsUser(null, users, admins));
+        Assert.False(MonitorRoleRules.IsAdministrator(user, []));
     }
 
     [Fact]

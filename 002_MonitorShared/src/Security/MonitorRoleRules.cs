@@ -36,10 +36,10 @@ namespace Monitor.Shared.Security
         private static bool Authenticated(ClaimsPrincipal? user)
             => user is not null && user.Identities.Any(identity => identity.IsAuthenticated);
 
-        // An empty list asks for no particular role.
+        // An empty list names no role, so no one holds one of it.
         private static bool HoldsOneOf(ClaimsPrincipal? user, string[] roles)
-            => roles is null || roles.Length == 0
-               || (user is not null && roles.Any(role => Holds(user, role)));
+            => roles is not null
+               && user is not null && roles.Any(role => Holds(user, role));
 
         /// <summary>
         /// IsInRole checks only each identity's own role claim type. The claim scan also accepts
