@@ -103,7 +103,7 @@ public class MonitorClientConnection : Monitor.Shared.Client.IClientConnection
       }
     }
 
-  public async Task<bool> WatchReport (Guid watchId, DateTime reportTime, string resultResult)
+  public async Task<bool> WatchReport (Guid watchId, DateTime reportTime, string result)
     {
     try
       {
@@ -111,7 +111,7 @@ public class MonitorClientConnection : Monitor.Shared.Client.IClientConnection
         {
         WatchId = watchId,
         ReportTime = reportTime,
-        Result = resultResult,
+        Result = result,
         };
       return await _watchReportApi.ReportAsync (request);
       }

@@ -52,7 +52,7 @@ public class NoMonitor : IClientConnection
     return Task.FromResult ((int) 0);
   }
 
-  public Task<bool> WatchReport (Guid watchId, DateTime reportTime, string resultResult)
+  public Task<bool> WatchReport (Guid watchId, DateTime reportTime, string result)
     {
     return Task.FromResult (false);
     }

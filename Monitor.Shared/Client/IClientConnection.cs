@@ -79,7 +79,7 @@ public interface IClientConnection
     /// </summary>
     /// <param name="watchId">The identifier of the Watch to report.</param>
     /// <param name="reportTime">The date and time that the report was created.</param>
-    /// <param name="resultResult">The result to report.</param>
+    /// <param name="result">The result to report.</param>
     /// <returns>True if status update was successful.</returns>
-    public Task<bool> WatchReport(Guid watchId, DateTime reportTime, string resultResult);
+    public Task<bool> WatchReport(Guid watchId, DateTime reportTime, string result);
 }
