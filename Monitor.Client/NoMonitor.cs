@@ -44,12 +44,12 @@ public class NoMonitor : IClientConnection
   public Task<long> HandleNotificationAsync (long notificationID, string handledMessage, string handledBy)
     {
     // Zero is the same answer a real connection gives when handling fails.
-    return Task.FromResult ((long) 0);
+    return Task.FromResult (0L);
     }
 
   public Task<int> HandleNotificationBySystemAsync (string handledMessage, string handledBy, string systemName, string? category = null)
   {
-    return Task.FromResult ((int) 0);
+    return Task.FromResult (0);
   }
 
   public Task<bool> WatchReport (Guid watchId, DateTime reportTime, string result)

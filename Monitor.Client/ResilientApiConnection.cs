@@ -21,12 +21,10 @@ public class ResilientApiConnection : BasicApiConnection
   public override HttpClient CreateHttpClient (string endpointName)
     {
     // Each created client gets its own handler and connection pool.
-    HttpClient client = new (ResilientHandler.Create ())
+    return new HttpClient (ResilientHandler.Create ())
       {
       BaseAddress = new Uri (BaseUrl + endpointName),
       };
-
-    return client;
     }
   }
 

@@ -7,6 +7,6 @@ namespace Monitor.Shared.General
         /// <summary>
         /// Set once, in UTC, when the request is constructed; there is no setter.
         /// </summary>
-        public DateTime Created { get; } = DateTime.UtcNow.ToUniversalTime();
+        public DateTime Created { get; } = DateTime.UtcNow;
     }
 }

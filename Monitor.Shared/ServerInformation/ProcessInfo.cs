@@ -1,6 +1,3 @@
-using System.Reflection.Metadata;
-using System.Runtime.Intrinsics.X86;
-
 namespace Monitor.Shared.ServerInformation
 {
     public class ProcessInfo : IInfo
