@@ -1,5 +1,7 @@
 using System;
 
+using Monitor.Shared.Notifications;
+
 namespace Monitor.Shared.Alerting
 {
     /// <summary>
@@ -26,7 +28,7 @@ namespace Monitor.Shared.Alerting
         public string Category { get; set; } = string.Empty;
 
         /// <summary>Priority of the notification a firing alert creates.</summary>
-        public int Priority { get; set; } = 3;
+        public int Priority { get; set; } = NotificationRules.DefaultPriority;
 
         /// <summary>Seconds the condition must hold before the alert fires. 0 fires on the first breaching evaluation.</summary>
         public int ForSeconds { get; set; }

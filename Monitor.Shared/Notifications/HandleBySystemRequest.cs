@@ -6,9 +6,9 @@ namespace Monitor.Shared.Notifications
     {
         public string SystemName { get; set; } = string.Empty;
         /// <summary>
-        /// Defaults to "Default", the same text as NotificationRules.DefaultCategory.
+        /// Defaults to NotificationRules.DefaultCategory.
         /// </summary>
-        public string Category { get; set; } = "Default";
+        public string Category { get; set; } = NotificationRules.DefaultCategory;
         public string HandledMessage { get; set; } = string.Empty;
         public string HandledBy { get; set; } = string.Empty;
 

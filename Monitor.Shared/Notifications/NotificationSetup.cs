@@ -17,7 +17,7 @@ namespace Monitor.Shared.Notifications
         public string SystemName { get; set; } = string.Empty;
         public string ProcessName { get; set; } = string.Empty;
         public string DefaultCategory { get; set; } = string.Empty;
-        public int DefaultPriority { get; set; } = 3;
+        public int DefaultPriority { get; set; } = NotificationRules.DefaultPriority;
         public int? ShowMinutesAfterHandled { get; set; }
         public int? Priority4AfterMinutes { get; set; }
         public int? Priority3AfterMinutes { get; set; }
